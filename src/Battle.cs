@@ -37,7 +37,7 @@ namespace ksis_4a
         private void WriteToOutput(String str)
         {
             output.Add(str);
-            textBox1.AppendText(str + "\n");
+            textBox1.AppendText(str + "\r\n");
         }
         private void WriteToFile()
         {

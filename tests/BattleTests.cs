@@ -16,7 +16,7 @@ namespace ksis_4a.Tests
         {
             ((Button)battle.Controls["button1"]).PerformClick();
             string[] lines = battle.Controls["textBox1"].Text
-                .Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                .Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
             Assert.Equal(File.ReadAllLines("1.csv"), lines);
             foreach (string line in lines)
                 Assert.Matches(@"^(normal hit; (1[5-9]|[23]\d)|!combo hit; (4\d|5[01]))$", line);
