@@ -48,34 +48,34 @@ namespace ksis_4a
         /// </summary>
         public int GetHit()
         { 
-            int maximum = _leaves[0].Weigth;
+            int minimum = _leaves[0].Weigth;
             // The second loop only sets this to false, so it stays true only when no child's
             // weight differs from the minimum; for weights {2,2,2} a random child is chosen.
             bool equal = true;
-            int maxLeave = 0;
+            int minLeave = 0;
             int leaveCounter = 0;
             foreach(BalancedNode b in _leaves)
             {
-                if (maximum > b.Weigth)
+                if (minimum > b.Weigth)
                 {
-                    maximum = b.Weigth;
-                    maxLeave = leaveCounter;
+                    minimum = b.Weigth;
+                    minLeave = leaveCounter;
                     equal = false;
                 }
                 leaveCounter++;
             }
             foreach (BalancedNode b in _leaves)
             {
-                if (maximum == b.Weigth)
+                if (minimum == b.Weigth)
                     continue;
                 else
                     equal = false;
             }
 
             if (equal)
-                maxLeave = rnd.Next(0, _leaves.Count);
+                minLeave = rnd.Next(0, _leaves.Count);
 
-            return maxLeave;
+            return minLeave;
         }
     }
 
