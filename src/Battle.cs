@@ -78,9 +78,6 @@ namespace ksis_4a
 
         private void PerformFight()
         {
-            // This generator is never read; branch choice comes from the Random inside each node.
-            Random rnd = new Random(10);
-
             int hit1 = 0;
             int counter = 0;
             // Only logged hits advance the counter, so a failed combo attempt costs a loop pass
